@@ -265,7 +265,7 @@ namespace FileListBox_Demo
 			{
 				listaDyskow = Directory.GetLogicalDrives();
 				foreach(string i in listaDyskow)
-					listBox1.Items.Add("<" + i.Substring(0, 2) + ">");
+					listBox1.Items.Add("<" + i.Substring(0, Math.Min(2, i.Length)) + ">");
 			}
 		}
 		public override void Refresh()
@@ -430,6 +430,17 @@ namespace FileListBox_Demo
 			OnKeyUp(e);
 		}
 		#endregion
+
+		private void listBox1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			OnMouseDown(e);
+			// A left-button press starts drag detection from this point.
+			if (e.Button == MouseButtons.Left)
+			{
+				mouseClicked = true;
+				mouseClickedPos = new System.Drawing.Point(e.X, e.Y);
+			}
+		}
 
 		private void listBox1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
