@@ -281,6 +281,8 @@ namespace FileListBox_Demo
             {
                 wartownik = new FileSystemWatcher();
                 wartownik.Path = sciezkaKatalogu;
+                // The handlers rebuild the list, so they must run on the control's thread.
+                wartownik.SynchronizingObject = this;
                 // Only name changes of files and directories are watched. Those are the only
                 // things the list shows.
                 wartownik.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName;
