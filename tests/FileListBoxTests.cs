@@ -25,7 +25,6 @@ public class FileListBoxTests : IDisposable
 
     public void Dispose()
     {
-        box.DirectoryWatchingEnabled = false;
         box.Dispose();
         Directory.Delete(dir, true);
     }
@@ -123,12 +122,15 @@ public class FileListBoxTests : IDisposable
     }
 
     [Fact]
-    public void MissingDirectoryThrowsWithoutChangeEvent()
+    public void MissingDirectoryThrowsAndKeepsThePreviousOne()
     {
         int moves = 0;
         box.DirectoryPathChanged += delegate { moves++; };
         Assert.Throws<Exception>(() => box.DirectoryPath = Path.Combine(dir, "missing"));
         Assert.Equal(0, moves);
+        Assert.Equal(dir, box.DirectoryPath);
+        box.Filter = "*.txt";
+        Assert.Contains("x.txt", Items());
     }
 
     [Fact]

@@ -27,6 +27,8 @@ namespace FileListBox_Demo
 				{
 					components.Dispose();
 				}
+				if (wartownik != null)
+					wartownik.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -79,9 +81,11 @@ namespace FileListBox_Demo
 			set
 			{
 				// The list is refreshed before the event fires, so handlers that read FileName see
-				// the new contents. The watcher is moved last.
+				// the new contents. The watcher is moved last. A path that cannot be listed is not kept.
+				string poprzedniaSciezka = sciezkaKatalogu;
 				sciezkaKatalogu = value;
-				PobierzZawartoscKatalogu();
+				try { PobierzZawartoscKatalogu(); }
+				catch { sciezkaKatalogu = poprzedniaSciezka; throw; }
 				OnDirectoryPathChanged(this, new EventArgs());
 				wartownik.Path = sciezkaKatalogu;
 			}
