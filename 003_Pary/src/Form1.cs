@@ -17,7 +17,7 @@ namespace Pary
 
         protected override void Dispose(bool disposing)
         {
-            if ((disposing && (this.components != null)))
+            if (disposing && (this.components != null))
             {
                 this.components.Dispose();
             }
